@@ -382,6 +382,11 @@ public class Menu_Manager : MonoBehaviour {
 
     }
 
+    void HideAdmobIntertial()
+    {
+        AdsManager.Instance.HideInterstitial();
+    }
+
     void activate_container_Slider()
     {
         container_Slider.SetActive(true);
@@ -710,6 +715,8 @@ public class Menu_Manager : MonoBehaviour {
         level_selection_pannel();
         obj_text = empty_array;
         obj_text = all_objective_text;
+        StopCoroutine("print_text");
+        StartCoroutine("print_text");
         // Level 1 is always unlocked, since the pref is seeded to 1, so there is no branch that
         // disables Start here.
         if (level_unlocked >= 1)
@@ -731,6 +738,8 @@ public class Menu_Manager : MonoBehaviour {
         level_selection_pannel();
         obj_text = empty_array;
         obj_text = all_objective_text;
+        StopCoroutine("print_text");
+        StartCoroutine("print_text");
         if (level_unlocked >= 2)
         {
             start.SetActive(true);
@@ -753,6 +762,8 @@ public class Menu_Manager : MonoBehaviour {
         level_selection_pannel();
         obj_text = empty_array;
         obj_text = all_objective_text;
+        StopCoroutine("print_text");
+        StartCoroutine("print_text");
 
         if (level_unlocked >= 3)
         {
@@ -778,6 +789,8 @@ public class Menu_Manager : MonoBehaviour {
         level_selection_pannel();
         obj_text = empty_array;
         obj_text = all_objective_text;
+        StopCoroutine("print_text");
+        StartCoroutine("print_text");
 
         if (level_unlocked >= 4)
         {
@@ -801,6 +814,8 @@ public class Menu_Manager : MonoBehaviour {
         level_selection_pannel();
         obj_text = empty_array;
         obj_text = all_objective_text;
+        StopCoroutine("print_text");
+        StartCoroutine("print_text");
         if (level_unlocked >= 5)
         {
             start.SetActive(true);
@@ -824,6 +839,8 @@ public class Menu_Manager : MonoBehaviour {
         level_selection_pannel();
         obj_text = empty_array;
         obj_text = all_objective_text;
+        StopCoroutine("print_text");
+        StartCoroutine("print_text");
 
         if (level_unlocked >= 6)
         {
