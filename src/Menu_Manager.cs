@@ -370,6 +370,7 @@ public class Menu_Manager : MonoBehaviour {
         click_sound();
         isPlay = true;
         anim_played = false;
+        Invoke("anim_played_set", 2f);
         static_plane.SetActive(false);
         Store_Manager.instance.plane_price_refresh();
         play_click_anim();
