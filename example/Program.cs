@@ -39,7 +39,7 @@ public static class Program
         {
             Console.WriteLine("> " + line);
             string[] words = line.Trim().Split(' ');
-            MethodInfo handler = typeof(Menu_Manager).GetMethod(words[0]);
+            MethodInfo handler = typeof(Menu_Manager).GetMethod(words[0], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
             if (words[0] == "Escape")
             {
                 Input.Press(KeyCode.Escape);
@@ -49,7 +49,7 @@ public static class Program
             {
                 Engine.Wait(float.Parse(words[1]));
             }
-            else if (handler != null && handler.IsPublic && !handler.IsStatic)
+            else if (handler != null && handler.GetParameters().Length == words.Length - 1)
             {
                 handler.Invoke(menu, words.Length == 2 ? new object[] { bool.Parse(words[1]) } : null);
                 Engine.Frame();
