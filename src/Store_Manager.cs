@@ -41,9 +41,10 @@ public class Store_Manager : MonoBehaviour {
     /// </summary>
     public void active_plane_acessaries()
     {
+        int selected_plane = PlayerPrefs.GetInt("selected_plane");
         for (int i = 0; i < plane_acessaries.Length; i++)
         {
-            plane_acessaries[i].SetActive(i == PlayerPrefs.GetInt("selected_plane"));
+            plane_acessaries[i].SetActive(i == selected_plane);
         }
     }
 
@@ -52,9 +53,10 @@ public class Store_Manager : MonoBehaviour {
     /// </summary>
     public void enable_plane_OnBack()
     {
+        int selected_plane = PlayerPrefs.GetInt("selected_plane");
         for (int i = 0; i < planes.Length; i++)
         {
-            planes[i].SetActive(i == PlayerPrefs.GetInt("selected_plane"));
+            planes[i].SetActive(i == selected_plane);
         }
     }
 }
