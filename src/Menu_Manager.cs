@@ -295,11 +295,11 @@ public class Menu_Manager : MonoBehaviour {
                     temploading.SetActive(false);
                 }
 
-                // This check is separate from the else-if chain above, but the other branches only
-                // run when this dialog is inactive. So it only fires when nothing above matched.
+                // This check is separate from the else-if chain above, so it also runs after the
+                // settings, cash or loading branch. It clears isEscape rather than flipping it again.
                 if (ad_life_dialogue.activeSelf)
                 {
-                    isEscape = !isEscape;
+                    isEscape = false;
                     ad_life_dialogue.SetActive(false);
                 }
             }
