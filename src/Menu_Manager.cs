@@ -449,7 +449,7 @@ public class Menu_Manager : MonoBehaviour {
         try
         {
             // Builds the store page link from the running app's own identifier.
-            Application.OpenURL ("https://play.google.com/store/apps/details?id=" + UnityEngine.Application.identifier);
+            Application.OpenURL ("https://play.google.com/store/apps/details?id=" + Application.identifier);
 
         }
         catch (Exception e)
