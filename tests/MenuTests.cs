@@ -5,8 +5,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// The menu's jobs on the example's scene, driven by the engine stand-in's frames. Each test starts
-/// on empty prefs and a new scene; one class, so they run one after another.
+/// What the menu does on the example's scene, driven by the engine stand-in's frames. Each test
+/// starts on empty prefs and a new scene; one class, so they run one after another.
 /// </summary>
 public class MenuTests
 {
